@@ -3,18 +3,6 @@ using UnityEngine;
 namespace miritra.doll
 {
 	/// <summary>
-	/// Result of one AI node per frame; Running is never returned by the shown nodes.
-	/// </summary>
-	public enum ActionStatus
-	{
-		Success,
-
-		Failure,
-
-		Running
-	}
-
-	/// <summary>
 	/// AI行为节点
 	/// </summary>
 	public abstract class IAction

@@ -87,7 +87,7 @@ namespace miritra.doll {
       }
 
       if (_speedUpButton) {
-        if (_energyState == EnergyState.Zero) {
+        if (_energyState == EnergyState.Empty) {
           _speedUpButton.SetDisabled(true);
         } else if (_energyState == EnergyState.Plusing && percentage >= 0.15f) {
           _speedUpButton.SetDisabled(false);
@@ -120,7 +120,7 @@ namespace miritra.doll {
         if (_shootButton) {
           _shootButton.SetDisabled(true);
         }
-      } else if (state == ActionState.Normal) {
+      } else if (state == ActionState.Idel) {
         if (_shootButton) {
           _shootButton.SetDisabled(false);
         }

@@ -76,7 +76,7 @@ namespace miritra.doll
 
 						if(bePushObj.tag == "Enemy")
 						{
-							bePushObj.GetComponent<Enemy>().pushAttackedDirection(pushDir);
+							bePushObj.GetComponent<Enemy>().pushAttackedDirection(_player.name, pushDir);
 						}
 
 						return ActionStatus.Success;
