@@ -13,43 +13,53 @@ namespace miritra.doll.example {
       string line;
       while ((line = Console.ReadLine()) != null) {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        string command = words.Length > 0 ? words[0] + (words.Length > 1 && words[0] == "speed" ? " " + words[1] : "") : "";
-        switch (command) {
-          case "":
-            break;
-          case "quit":
-            return;
-          case "move":
-            scene.Drag(float.Parse(words[1]), float.Parse(words[2]));
-            break;
-          case "stop":
-            scene.Lift();
-            break;
-          case "shoot":
-            scene.Press(scene.shootButton);
-            scene.Release(scene.shootButton);
-            break;
-          case "speed on":
-            scene.Press(scene.speedupButton);
-            break;
-          case "speed off":
-            scene.Release(scene.speedupButton);
-            break;
-          case "wait":
-            scene.Wait(float.Parse(words[1]));
-            break;
-          case "show":
-            show(scene);
-            break;
-          default:
-            Console.WriteLine("unknown command: " + line.Trim());
-            break;
+        string command = words.Length > 1 && words[0] == "speed" ? "speed " + words[1] : (words.Length > 0 ? words[0] : "");
+        try {
+          run(scene, command, words);
+        } catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
+          Console.WriteLine("usage: move X Y, stop, shoot, speed on, speed off, wait S, show, quit");
+        }
+        if (command == "quit") {
+          return;
         }
       }
     }
 
+    private static void run(GameScene scene, string command, string[] words) {
+      switch (command) {
+        case "":
+        case "quit":
+          break;
+        case "move":
+          scene.Drag(float.Parse(words[1]), float.Parse(words[2]));
+          break;
+        case "stop":
+          scene.Lift();
+          break;
+        case "shoot":
+          scene.Press(scene.shootButton);
+          scene.Release(scene.shootButton);
+          break;
+        case "speed on":
+          scene.Press(scene.speedupButton);
+          break;
+        case "speed off":
+          scene.Release(scene.speedupButton);
+          break;
+        case "wait":
+          scene.Wait(float.Parse(words[1]));
+          break;
+        case "show":
+          show(scene);
+          break;
+        default:
+          Console.WriteLine("unknown command: " + string.Join(" ", words));
+          break;
+      }
+    }
+
     private static void show(GameScene scene) {
-      foreach (Personer personer in Personer.FindObjectsOfType<Personer>()) {
+      foreach (Personer personer in UnityEngine.Object.FindObjectsOfType<Personer>()) {
         Console.WriteLine("{0} \"{1}\" at {2}: blood {3:F2}, energy {4:F0}, score {5}, gems {6}, gold {7}, kills {8}, {9}{10}",
           personer.name, personer.transform.Find("name").GetComponent<UnityEngine.TextMesh>().text,
           personer.transform.position, personer.Blood, personer.Energy, personer.Score, personer.Gem,
@@ -60,8 +70,8 @@ namespace miritra.doll.example {
         scene.energyBar.GetComponent<Image>().fillAmount, look(scene.shootButton), look(scene.speedupButton),
         bloods[0].fillAmount, bloods[1].fillAmount, bloods[2].fillAmount);
       Console.WriteLine("map: {0} gold, {1} energy orbs, {2} gems, {3} darts",
-        Personer.FindObjectsOfType<Gold>().Length, Personer.FindObjectsOfType<EnergyOrb>().Length,
-        Personer.FindObjectsOfType<GemStone>().Length, Personer.FindObjectsOfType<Dart>().Length);
+        UnityEngine.Object.FindObjectsOfType<Gold>().Length, UnityEngine.Object.FindObjectsOfType<EnergyOrb>().Length,
+        UnityEngine.Object.FindObjectsOfType<GemStone>().Length, UnityEngine.Object.FindObjectsOfType<Dart>().Length);
     }
 
     private static string look(VButton button) {

@@ -113,7 +113,7 @@ namespace StandIn {
 
     internal static List<T> Live<T>() {
       List<T> found = new List<T>();
-      foreach (GameObject gameObject in objects.ToArray()) {
+      foreach (GameObject gameObject in objects) {
         if (gameObject.live && gameObject.activeInHierarchy) {
           foreach (Component component in gameObject.components) {
             if (component is T match) {
