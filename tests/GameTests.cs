@@ -123,25 +123,27 @@ namespace miritra.doll.tests {
       Assert.InRange(fill(scene.energyBar), 0.15f, 0.2f);
     }
 
+    // Puts the enemy 2 to the right of the point and shoots leftward, as ShootAction does.
+    private static void shootFromTheRight(Enemy enemy, Vector3 point) {
+      enemy.transform.position = point + new Vector3(2, 0, 0);
+      enemy.moveEvenHandler(Vector3.zero, 180);
+      enemy.rotateImmediately();
+      enemy.shoot(1);
+    }
+
     [Fact]
     public void HitsTakePipsAndKnockBackAndTheLastRemovesTheCharacterForItsKiller() {
       GameScene scene = new GameScene(1);
       Player player = scene.player;
       Enemy rival = scene.enemies[0];
       scene.Wait(0.5f);
-      rival.transform.position = player.transform.position + new Vector3(2, 0, 0);
-      rival.moveEvenHandler(Vector3.zero, 180);
-      rival.rotateImmediately();
-      rival.shoot(1);
+      shootFromTheRight(rival, player.transform.position);
       scene.Wait(0.5f);
       Assert.Equal(3, player.Blood);
 
       scene.Wait(3);
       Vector3 start = player.transform.position;
-      rival.transform.position = start + new Vector3(2, 0, 0);
-      rival.moveEvenHandler(Vector3.zero, 180);
-      rival.rotateImmediately();
-      rival.shoot(1);
+      shootFromTheRight(rival, start);
       scene.Wait(0.3f);
       Assert.Equal(2, player.Blood);
       Assert.Equal(new[] { 1f, 1f, 0f }, scene.gamePanel.bloods.Select(b => b.fillAmount).ToArray());
@@ -162,7 +164,7 @@ namespace miritra.doll.tests {
       Assert.False(victim);
       Assert.Equal(1, player.Kills);
       Assert.Equal(score + 20, player.Score);
-      Assert.Equal(new[] { "102", "102" }, all<GemStone>().Where(g => g.name == "102").Select(g => g.name).ToArray());
+      Assert.Equal(2, all<GemStone>().Count(g => g.name == "102"));
       Assert.True(player.transform.Find("hat").gameObject.activeSelf);
       Assert.DoesNotContain(scene.enemies, e => e && e.transform.Find("hat").gameObject.activeSelf);
     }

@@ -110,9 +110,9 @@ namespace UnityEngine {
     }
 
     public static GameObject Find(string name) {
-      foreach (GameObject gameObject in Engine.objects) {
-        if (gameObject.live && gameObject.activeInHierarchy && gameObject.name == name) {
-          return gameObject;
+      foreach (Transform transform in Engine.Live<Transform>()) {
+        if (transform.name == name) {
+          return transform.gameObject;
         }
       }
       return null;
