@@ -22,11 +22,11 @@ namespace miritra.doll {
 
       // The saved skin id becomes the name of the clip, body and player objects, which the
       // collision code compares to spot own hits.
-      _id = PlayerPreference.GetInt("Skin", 0);
+      _id = PlayerPrefs.GetInt("Skin", 0);
       _clip.name = _id.ToString();
       _body.name = _id.ToString();
       _player.name = _id.ToString();
-      Name = PlayerPreference.GetString("PlayerName", "monster."+_id);
+      Name = PlayerPrefs.GetString("PlayerName", "monster."+_id);
 
       // Starts invincible, which through lastSetState disables the shoot button.
       PersonerState = Personer.ActionState.Invincible;
