@@ -38,7 +38,7 @@ namespace miritra.doll
             composites.Add(new SightInTrackComposite());
             composites.Add(new SinghtOutWanderComposite());
             
-            _lenth = composites.ToArray().Length;
+            _lenth = composites.Count;
 
             for (int i = 0; i < _lenth; i++)
             {

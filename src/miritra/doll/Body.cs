@@ -20,7 +20,7 @@ namespace miritra.doll {
       List<Sprite> list = PersonersManager.Instance.bodySpriteList;
 
       // Modulo wraps the index into the list, so any id picks a sprite; an empty list throws.
-      gameObject.GetComponent<SpriteRenderer>().sprite = list[index % list.ToArray().Length];
+      gameObject.GetComponent<SpriteRenderer>().sprite = list[index % list.Count];
       _personer = transform.parent.GetComponent<Personer>();
     }
     

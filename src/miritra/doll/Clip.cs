@@ -19,7 +19,7 @@ namespace miritra.doll {
       List<Sprite> list = PersonersManager.Instance.chipSpriteList;
 
       // Wraps the index into the shared chip sprite list; an empty list throws.
-      gameObject.GetComponent<SpriteRenderer>().sprite = list[index % list.ToArray().Length];
+      gameObject.GetComponent<SpriteRenderer>().sprite = list[index % list.Count];
     }
     
     // Update is called once per frame

@@ -43,7 +43,7 @@ namespace miritra.doll {
       List<Sprite> list = PersonersManager.Instance.chipSpriteList;
 
       // Wraps the name-derived index into the chip sprites; an empty list throws.
-      gameObject.GetComponent<SpriteRenderer>().sprite = list[index % list.ToArray().Length];
+      gameObject.GetComponent<SpriteRenderer>().sprite = list[index % list.Count];
     }
   
     void Update () {

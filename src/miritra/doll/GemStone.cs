@@ -41,7 +41,7 @@ namespace miritra.doll {
       int index = 0;
       // A non-numeric name keeps the prefab's own sprite.
       if (int.TryParse(gameObject.name, out index)) {
-        gameObject.GetComponent<SpriteRenderer>().sprite = gemSpriteList[index % gemSpriteList.ToArray().Length];
+        gameObject.GetComponent<SpriteRenderer>().sprite = gemSpriteList[index % gemSpriteList.Count];
       }
     }
 

@@ -53,7 +53,7 @@ namespace miritra.doll {
 
         // Frees a slot in GoldManager before this object is destroyed.
         GoldManager.Instance.Count--;
-        GameObject stoneText = (GameObject)Instantiate(goldFloatingTextProfab, transform.position, transform.rotation, transform.parent);
+        GameObject stoneText = Instantiate(goldFloatingTextProfab, transform.position, transform.rotation, transform.parent);
         stoneText.GetComponent<FloatingText>().onLoad("+10 Gold", new Color32(255, 128, 0, 255));
 
         Destroy(gameObject);

@@ -200,7 +200,7 @@ namespace miritra.doll
 			int.TryParse(gameObject.name, out id);
 
 			List<Material> materialList = PersonersManager.Instance.speedupMaterialList;
-			_speepupParticle.GetComponent<ParticleSystemRenderer>().material = materialList[id % materialList.ToArray().Length];
+			_speepupParticle.GetComponent<ParticleSystemRenderer>().material = materialList[id % materialList.Count];
 		}
 
 		protected void OnDestroy()
@@ -435,10 +435,10 @@ namespace miritra.doll
 				PersonerState = ActionState.ShootOut;
 
 				_clip.SetActive(false);
-				_dart = Instantiate(PersonersManager.Instance.dartPrefab, _clip.transform.position, _clip.transform.rotation, transform.parent) as GameObject;
+				_dart = Instantiate(PersonersManager.Instance.dartPrefab, _clip.transform.position, _clip.transform.rotation, transform.parent);
 				_dart.GetComponent<Dart>().shootOut(_player);
 				
-				_line = Instantiate(PersonersManager.Instance.linePrefab, new Vector3(0, 0, -1), Quaternion.identity, transform.parent) as GameObject;
+				_line = Instantiate(PersonersManager.Instance.linePrefab, new Vector3(0, 0, -1), Quaternion.identity, transform.parent);
 			}
 			else
 			{
